@@ -1,9 +1,10 @@
 namespace Zenronex.Plugins.Loader
 {
     using Zenronex.Plugins.Contracts;
-    using Zenronex.Plugins.Contracts.Security;
+    using static Zenronex.Plugins.Contracts.Security;
     using System;
     using System.Collections.Generic;
+    using System.ComponentModel.Composition;
     using System.ComponentModel.Composition.Hosting;
     using System.Linq;
     using System.Reflection;

@@ -1,0 +1,7 @@
+
+namespace Zenronex.Plugins.Contracts
+{
+    public interface ISettings
+    {
+    }
+}
