@@ -145,6 +145,7 @@ namespace Zenronex.Plugins.Loader
                     }
                 }
                 mCatalog.Catalogs.Add(new AssemblyCatalog(Assembly.GetCallingAssembly()));
+                mCatalog.Catalogs.Add(new AssemblyCatalog(Assembly.GetExecutingAssembly()));
                 var container = new CompositionContainer(mCatalog);
                 container.ComposeParts(this);
             }
