@@ -2,8 +2,6 @@ namespace Zenronex.Plugins.Contracts
 {
     using System;
     using System.Collections.Generic;
-    using System.Security.AccessControl;
-    using System.ComponentModel.Composition;
     using System.IO;
 
     public interface IHost

@@ -3,8 +3,6 @@ namespace Zenronex.Plugins.Contracts
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
-    using System.Security.AccessControl;
-    using System.ComponentModel;
 
     [MetadataAttribute]
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
